@@ -18,7 +18,8 @@ public class Iap_config : MonoBehaviour
 
 	void Start ()
 	{
-		
+		GoogleIAB.purchaseSucceededEvent += successPurchase;
+		GoogleIAB.purchaseFailedEvent += purchaseFailedEvent;
 	}
 	
 	void Update ()

@@ -81,6 +81,14 @@ public class StartGame : MonoBehaviour {
 				}
 			}
 
+			if(hit.collider.tag == "Buy")
+			{
+				if(Cardboard.SDK.Triggered)
+				{
+					Iap_config.BuyLvl();
+				}
+			}
+
 			// zoom_button lets a button scale once per gaze; it resets only when the ray hits
 			// nothing.
 			if(hit.collider.tag == "newgame" && !zoom_button)

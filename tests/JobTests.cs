@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -31,6 +32,10 @@ public class JobTests {
 		Play(Aim(Find("DoorCheck")), Program.player.GetComponent<Move>().Check ? "wait 0.05" : "tap");
 		for (int i = 0; i < 100 && !Play("wait 0.05").Contains(seen); i++) {
 		}
+	}
+
+	static void Raise(string storeEvent, params object[] args) {
+		((Delegate)typeof(GoogleIAB).GetField(storeEvent, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).DynamicInvoke(args);
 	}
 
 	[Fact]
@@ -119,5 +124,21 @@ public class JobTests {
 		Assert.Equal(4, Application.loadedLevel);
 		Play("wait 0.15");
 		Assert.Equal(0, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void BuyAsksTheStoreWhichAnswersUnpaid() {
+		Program.Begin();
+		PlayerPrefs.SetInt("IAP_CHECK", 0);
+		Assert.Contains("purchaseFailedEvent", Play("press MoreGames Skip", "look -1 0 0", "tap"));
+		Assert.Equal(0, PlayerPrefs.GetInt("IAP_CHECK"));
+		Assert.Equal(0, Application.loadedLevel);
+		Raise("purchaseFailedEvent", "owned", 7);
+		Assert.Equal(1, PlayerPrefs.GetInt("IAP_CHECK"));
+		PlayerPrefs.SetInt("IAP_CHECK", 0);
+		Raise("purchaseSucceededEvent", new GooglePurchase());
+		Play("wait 0.05");
+		Assert.Equal(1, PlayerPrefs.GetInt("IAP_CHECK"));
+		Assert.Equal(3, Application.loadedLevel);
 	}
 }
