@@ -1,8 +1,13 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -140,5 +145,38 @@ public class JobTests {
 		Play("wait 0.05");
 		Assert.Equal(1, PlayerPrefs.GetInt("IAP_CHECK"));
 		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void MoreGamesPanelFillsFromTheListAndPages() {
+		IWebProxy direct = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:8765");
+		using Process server = Process.Start("python3", AppContext.BaseDirectory + "../../../../stubs/apps_server.py 8765");
+		try {
+			Item[] items = { };
+			for (int i = 0; i < 50 && items.Length == 0; i++) {
+				Thread.Sleep(100);
+				Program.Begin();
+				Play("wait 0.2");
+				items = SceneManager.objects.Select(g => g.GetComponent<Item>()).Where(k => k != null).ToArray();
+			}
+			Assert.Equal(new[] { 6, 2 }, items.GroupBy(k => k.transform.parent).Select(p => p.Count()));
+			for (int i = 0; i < 8; i++) {
+				Assert.Equal("App " + (i + 1), items[i].nameText.text);
+				Assert.Equal("com.example.app" + (i + 1), items[i].bundle);
+				Assert.Equal("http://selbeza.example/icons/" + (i + 1) + ".png", items[i].buttonImage.texture.name);
+			}
+			Assert.Contains("open market://details?id=com.example.app8", Play("press Item OpenAppUrl 8"));
+			ScrollRect scroll = Find("Scroll").GetComponent<ScrollRect>();
+			Play("press MoreGames Next");
+			Assert.Equal(1, scroll.normalizedPosition.x);
+			Play("press MoreGames Next");
+			Assert.Equal(0, scroll.normalizedPosition.x);
+			Assert.Contains("hidden MoreGames\nshown Pricel_on\nshown gameMenu", Play("press MoreGames Skip"));
+			Assert.True(Cardboard.SDK.VRModeEnabled && Cardboard.SDK.TapIsTrigger);
+		} finally {
+			server.Kill();
+			HttpClient.DefaultProxy = direct;
+		}
 	}
 }
