@@ -38,9 +38,11 @@ namespace UnityEngine {
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = Copy(original, null, map);
 			foreach (Component c in map.Values.OfType<Component>())
-				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (f.GetValue(c) is Object && map.ContainsKey((Object)f.GetValue(c)))
-						f.SetValue(c, map[(Object)f.GetValue(c)]);
+				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+					Object part = f.GetValue(c) as Object;
+					if (part != null && map.ContainsKey(part))
+						f.SetValue(c, map[part]);
+				}
 			return copy;
 		}
 
@@ -145,7 +147,10 @@ namespace UnityEngine {
 		public float radius = 0.5f;
 		public bool isTrigger;
 
-		internal bool Contains(Vector3 p) { return Vector3.Dot(p - transform.position, p - transform.position) < radius * radius; }
+		internal bool Contains(Vector3 p) {
+			Vector3 d = p - transform.position;
+			return Vector3.Dot(d, d) < radius * radius;
+		}
 	}
 
 	public class CharacterController : Component {
