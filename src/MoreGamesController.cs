@@ -45,7 +45,7 @@ public class MoreGamesController : MonoBehaviour {
         itemCount = data.Count;
         panelCount = Mathf.CeilToInt(itemCount / 6.0f);
 
-        nextStep = 1.0f / (panelCount - 1);
+        nextStep = panelCount > 1 ? 1.0f / (panelCount - 1) : 1;
 
         for (int i = 0; i < panelCount; i++)
         {

@@ -241,7 +241,7 @@ namespace UnityEngine {
 		static Dictionary<string, object> prefs = new Dictionary<string, object>();
 
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static int GetInt(string key, int defaultValue = 0) { return HasKey(key) ? (int)prefs[key] : defaultValue; }
+		public static int GetInt(string key) { return HasKey(key) ? (int)prefs[key] : 0; }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static string GetString(string key) { return HasKey(key) ? (string)prefs[key] : ""; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
@@ -262,15 +262,14 @@ namespace UnityEngine {
 
 	// Downloads at once; a coroutine that yields it goes on in the next frame.
 	public class WWW {
-		public string text = "", error;
+		public string text = "";
 		public Texture texture;
 
 		public WWW(string url) {
 			try {
 				text = new HttpClient().GetStringAsync(url).Result;
 				texture = new Texture { name = url };
-			} catch (Exception e) {
-				error = e.GetBaseException().Message;
+			} catch (Exception) {
 			}
 		}
 	}

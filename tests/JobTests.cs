@@ -11,7 +11,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The engine's state is static: the tests of one class run one at a time.
 public class JobTests {
 
 	static string Play(params string[] lines) {
@@ -107,6 +106,12 @@ public class JobTests {
 		WalkInto("shown Plane_Door");
 		Assert.DoesNotContain("hidden Plane_Door", Play("wait 2.9"));
 		Assert.Contains("hidden Plane_Door", Play("wait 0.1"));
+
+		Program.Begin();
+		Play("press Player newGame");
+		SceneManager.objects.Where(g => g.tag == "element" || g.name == "N").ToList().ForEach(g => g.SetActive(false));
+		Play("wait 0.05");
+		Assert.Equal(5, SceneManager.objects.Count(g => g.name == "C" && g.transform.parent != null));
 	}
 
 	[Fact]
