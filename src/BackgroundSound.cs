@@ -9,7 +9,7 @@ public class BackgroundSound : MonoBehaviour {
 	void Awake(){
 		if (BackgroundSound._theOnly == null) {
 			this._audioSource = this.GetComponent<AudioSource> ();
-			this._sankaSound = (AudioClip)Resources.Load<AudioClip> ("Audio/Chem_Music");
+			this._sankaSound = Resources.Load<AudioClip> ("Audio/Chem_Music");
 			BackgroundSound._theOnly = this;
 			DontDestroyOnLoad (this);
 		

@@ -49,13 +49,13 @@ public class MoreGamesController : MonoBehaviour {
 
         for (int i = 0; i < panelCount; i++)
         {
-            GameObject newPanel = Instantiate(panelPrefab) as GameObject;
+            GameObject newPanel = Instantiate(panelPrefab);
             newPanel.transform.SetParent(Content, false);
 
             int k = Mathf.Min(itemCount, 6);
             for (int j = 0; j < k; j++)
             {
-                GameObject newItem = Instantiate(itemPrefab) as GameObject;
+                GameObject newItem = Instantiate(itemPrefab);
                 newItem.transform.SetParent(newPanel.transform, false);
 
                 Item newItemScript = newItem.GetComponent<Item>();

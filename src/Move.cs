@@ -92,7 +92,7 @@ public class Move : MonoBehaviour {
 			for (int i=0; i<mnacord; i++) {
 				
 				random_tarer ();
-				GameObject q=Instantiate (false_qimiakan_tarrer[random_obj_num % false_qimiakan_tarrer.Length], place [random_obj_num].transform.position, Quaternion.identity)as GameObject;
+				GameObject q=Instantiate (false_qimiakan_tarrer[random_obj_num % false_qimiakan_tarrer.Length], place [random_obj_num].transform.position, Quaternion.identity);
 			    q.transform.parent = place [random_obj_num].transform;
 			place.RemoveAt(random_obj_num);
 		}

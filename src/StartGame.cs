@@ -54,7 +54,7 @@ public class StartGame : MonoBehaviour {
 		Debug.DrawRay(transform.position,CardbrdHead.transform.forward * 4);
 		
 		// Only colliders within 4 units along the head's forward direction count as looked at.
-		if(Physics.Raycast(shootray,out hit,(4)))
+		if(Physics.Raycast(shootray,out hit,4))
 		{
 			if(hit.collider.tag == "newgame")
 			{
