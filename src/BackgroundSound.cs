@@ -3,13 +3,13 @@ using UnityEngine;
 public class BackgroundSound : MonoBehaviour {
 
 	private AudioSource _audioSource;
-	private AudioClip _sankaSound;
+	private AudioClip _music;
 	static BackgroundSound _theOnly=null;
 
 	void Awake(){
 		if (BackgroundSound._theOnly == null) {
 			this._audioSource = this.GetComponent<AudioSource> ();
-			this._sankaSound = Resources.Load<AudioClip> ("Audio/Chem_Music");
+			this._music = Resources.Load<AudioClip> ("Audio/Chem_Music");
 			BackgroundSound._theOnly = this;
 			DontDestroyOnLoad (this);
 		
@@ -21,7 +21,7 @@ public class BackgroundSound : MonoBehaviour {
 	}
 	void Start () {
 		this._audioSource.loop = true;
-		this._audioSource.clip = _sankaSound;
+		this._audioSource.clip = _music;
 		this._audioSource.Play ();
 	}
 

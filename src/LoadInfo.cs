@@ -7,9 +7,9 @@ public class LoadInfo : MonoBehaviour
 		
 		GameInfo.PlayerName  = PlayerPrefs.GetString ("Playername");
 		GameInfo.PlayerLevel = PlayerPrefs.GetInt ("Playerlevel");
-		GameInfo.Staminia    = PlayerPrefs.GetInt ("Staminia");
+		GameInfo.Stamina     = PlayerPrefs.GetInt ("Staminia");
 		GameInfo.Endurance   = PlayerPrefs.GetInt ("Endurance");
-		GameInfo.Intllect    = PlayerPrefs.GetInt ("Intllect");
+		GameInfo.Intellect   = PlayerPrefs.GetInt ("Intllect");
 		GameInfo.Strength    = PlayerPrefs.GetInt ("Strength");
 	
 	}

@@ -43,7 +43,7 @@ public class Move : MonoBehaviour {
 	public string[] formula_array_final;	
 	public GameObject Taptostart;
 	AudioSource _audio;
-	AudioSource _audiio_exxelent;
+	AudioSource _audio_excellent;
 	public static int Level_number =1;
 	
 	
@@ -52,7 +52,7 @@ public class Move : MonoBehaviour {
 	
 		Level_Test_bool = true;
 		_audio = GetComponent<AudioSource>();
-		_audiio_exxelent = CardbrdHead.GetComponent<AudioSource>();
+		_audio_excellent = CardbrdHead.GetComponent<AudioSource>();
 
 		if (!PlayerPrefs.HasKey ("level_num")) {
 			PlayerPrefs.SetInt ("level_num", Level_number);
@@ -71,7 +71,7 @@ public class Move : MonoBehaviour {
 	}
 	void Start () {
 		
-		SaveInfo.SaveAllInforamation();
+		SaveInfo.SaveAllInformation();
 
 		level_test_anim.SetTrigger (lev_anim);
 		Array.Sort (formula_array_final);
@@ -243,7 +243,7 @@ public class Move : MonoBehaviour {
 	
 	public void OpenDoor_f(){
 		
-		_audiio_exxelent.Play ();
+		_audio_excellent.Play ();
 		Plane_Door.SetActive (false);
 		door_anim.SetTrigger (openDoor);
 		 Pricel.gameObject.SetActive (false);
@@ -279,7 +279,7 @@ public class Move : MonoBehaviour {
 		
 	}
 	
-	IEnumerator DoorFlase() {
+	IEnumerator DoorFalse() {
 		
 		
 		yield return new WaitForSeconds(3);
@@ -341,7 +341,7 @@ public class Move : MonoBehaviour {
 				
 				Plane_Door.SetActive (true);
 				
-				StartCoroutine (DoorFlase ());
+				StartCoroutine (DoorFalse ());
 			}
 		}
 	}

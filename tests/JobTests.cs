@@ -46,16 +46,16 @@ public class JobTests {
 	public void PlayerInfoIsSavedAndLoadedUnderTheSameKeys() {
 		GameInfo.PlayerName = "Ani";
 		GameInfo.PlayerLevel = 2;
-		GameInfo.Staminia = 3;
+		GameInfo.Stamina = 3;
 		GameInfo.Endurance = 4;
-		GameInfo.Intllect = 5;
+		GameInfo.Intellect = 5;
 		GameInfo.Strength = 6;
-		SaveInfo.SaveAllInforamation();
+		SaveInfo.SaveAllInformation();
 		GameInfo.PlayerName = "";
-		GameInfo.PlayerLevel = GameInfo.Staminia = GameInfo.Endurance = GameInfo.Intllect = GameInfo.Strength = 0;
+		GameInfo.PlayerLevel = GameInfo.Stamina = GameInfo.Endurance = GameInfo.Intellect = GameInfo.Strength = 0;
 		LoadInfo.LoadInformation();
 		Assert.Equal("Ani", GameInfo.PlayerName);
-		Assert.Equal(new[] { 2, 3, 4, 5, 6 }, new[] { GameInfo.PlayerLevel, GameInfo.Staminia, GameInfo.Endurance, GameInfo.Intllect, GameInfo.Strength });
+		Assert.Equal(new[] { 2, 3, 4, 5, 6 }, new[] { GameInfo.PlayerLevel, GameInfo.Stamina, GameInfo.Endurance, GameInfo.Intellect, GameInfo.Strength });
 	}
 
 	[Fact]
